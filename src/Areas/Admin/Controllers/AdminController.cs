@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Web;
+using System.Web.Mvc;
+using Sample.Models;
+
+namespace Sample.Areas.Admin.Controllers
+{
+    public class AdminController : Controller
+    {
+        public static string path = HttpContext.Current.Request.Url.Scheme + "://" + HttpContext.Current.Request.Url.Authority;
+        public ActionResult Index()
+        {
+            return View();
+        }
+        public ActionResult Home()
+        {
+            var request = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllUsers");
+            request.Method = "GET";
+            request.KeepAlive = false;
+            var response = request.GetResponse() as HttpWebResponse;
+
+            StreamReader reader = new StreamReader(response.GetResponseStream());
+            string result = reader.ReadToEnd();
+            UserListResponse resp = new UserListResponse();
+            resp = Newtonsoft.Json.JsonConvert.DeserializeObject<UserListResponse>(result);
+            List<tbl_User> users = resp.users;
+            ViewBag.Users = users.Count();
+
+            var posts = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllPost");
+            request.Method = "GET";
+            request.KeepAlive = false;
+            var posrespon = posts.GetResponse() as HttpWebResponse;
+
+            StreamReader posreader = new StreamReader(posrespon.GetResponseStream());
+            string posresult = posreader.ReadToEnd();
+            PostListResponse posresp = new PostListResponse();
+            posresp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(posresult);
+            List<tbl_Post> poss = posresp.posts;
+            ViewBag.Posts = poss.Count();
+            return View();
+        }
+        public ActionResult Login()
+        {
+            return View();
+        }
+        public ActionResult Users()
+        {
+            var request = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllUsers");
+            request.Method = "GET";
+            request.KeepAlive = false;
+            var response = request.GetResponse() as HttpWebResponse;
+
+            StreamReader reader = new StreamReader(response.GetResponseStream());
+            string result = reader.ReadToEnd();
+            UserListResponse resp = new UserListResponse();
+            resp = Newtonsoft.Json.JsonConvert.DeserializeObject<UserListResponse>(result);
+            List<tbl_User> user = resp.users;
+            
+            return View(user);
+        }
+        public ActionResult Posts()
+        {
+            var request = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllPost");
+            request.Method = "GET";
+            request.KeepAlive = false;
+            var response = request.GetResponse() as HttpWebResponse;
+
+            StreamReader reader = new StreamReader(response.GetResponseStream());
+            string result = reader.ReadToEnd();
+            PostListResponse resp = new PostListResponse();
+            resp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(result);
+            List<tbl_Post> post = resp.posts;
+            return View(post);
+        }
+        [HttpPost]
+        public ActionResult Login(tbl_Admin admin)
+        {
+            if (ModelState.IsValid)
+            {
+                string data = Newtonsoft.Json.JsonConvert.SerializeObject(admin);
+                using (WebClient client = new WebClient())
+                {
+                    client.Headers[HttpRequestHeader.ContentType] = "text/json";
+                    string response = client.UploadString(path + "/api/SampleApi/adminLogin", "POST", data);
+                    AdminResponse resp = Newtonsoft.Json.JsonConvert.DeserializeObject<AdminResponse>(response);
+                    if (resp.code == 0)
+                    {
+                        Session["AdminEmail"] = resp.admin.Email;
+                        Session["AdminUserId"] = resp.admin.AdminId;
+                        return RedirectToAction("Home");
+                    }
+                    return RedirectToAction("Login");
+                }
+            }
+            else
+            {
+                return View();
+            }
+        }
+        public ActionResult LogOut()
+        {
+            Session["AdminEmail"] = null;
+            Session["AdminUserId"] = null;
+            if (Session["AdminEmail"] == null && Session["AdminUserId"] == null)
+            {
+                return RedirectToAction("Login");
+            }
+            return RedirectToAction("Login");
+        }
+    }
+}
