@@ -10,7 +10,7 @@ namespace Sample.Controllers
 {
     public class HomeController : Controller
     {
-        public static string path = HttpContext.Current.Request.Url.Scheme + "://" + HttpContext.Current.Request.Url.Authority;
+        public static string path = System.Web.HttpContext.Current.Request.Url.Scheme + "://" + System.Web.HttpContext.Current.Request.Url.Authority;
         public ActionResult Index()
         {
             return View();

@@ -1,5 +1,6 @@
 using System.Web;
-using System.Data.Entity;
+using System.Configuration;
+using Microsoft.EntityFrameworkCore;
 
 namespace Sample.Models
 {
@@ -8,5 +9,9 @@ namespace Sample.Models
         public DbSet<tbl_User> users { get; set; }
         public DbSet<tbl_Post> posts { get; set; }
         public DbSet<tbl_Admin> admins { get; set; }
+        protected override void OnConfiguring(DbContextOptionsBuilder options)
+        {
+            options.UseNpgsql(ConfigurationManager.ConnectionStrings["samplecontext"].ConnectionString);
+        }
     }
 }

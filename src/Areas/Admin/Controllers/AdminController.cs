@@ -11,7 +11,7 @@ namespace Sample.Areas.Admin.Controllers
 {
     public class AdminController : Controller
     {
-        public static string path = HttpContext.Current.Request.Url.Scheme + "://" + HttpContext.Current.Request.Url.Authority;
+        public static string path = System.Web.HttpContext.Current.Request.Url.Scheme + "://" + System.Web.HttpContext.Current.Request.Url.Authority;
         public ActionResult Index()
         {
             return View();
