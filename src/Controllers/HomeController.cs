@@ -45,6 +45,7 @@ namespace Sample.Controllers
 
                         StreamReader reader = new StreamReader(httpResponse.GetResponseStream());
                         string result = reader.ReadToEnd();
+                        reader.Close();
                         PostListResponse responses = new PostListResponse();
                         responses = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(result);
                         List<tbl_Post> posts = responses.posts;
@@ -106,6 +107,7 @@ namespace Sample.Controllers
 
             StreamReader reader = new StreamReader(response.GetResponseStream());
             string result = reader.ReadToEnd();
+            reader.Close();
             PostListResponse resp = new PostListResponse();
             resp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(result);
             List<tbl_Post> post = resp.posts;
