@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -28,6 +29,12 @@ namespace Sample.Tests
                 ? await client.GetAsync("/api/SampleApi/" + action)
                 : await client.PostAsync("/api/SampleApi/" + action, new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json"));
             return JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement;
+        }
+
+        public static async Task<string> Submit(HttpClient browser, string page, string email, string password)
+        {
+            var response = await browser.PostAsync(page, new FormUrlEncodedContent(new Dictionary<string, string> { ["Email"] = email, ["Password"] = password }));
+            return await response.Content.ReadAsStringAsync();
         }
 
         public static async Task<JsonElement> AddPost(HttpClient client, string title, string userId)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -8,17 +7,11 @@ namespace Sample.Tests
 {
     public class UserPageTests
     {
-        internal static async Task<string> Submit(HttpClient browser, string page, string email, string password)
-        {
-            var response = await browser.PostAsync(page, new FormUrlEncodedContent(new Dictionary<string, string> { ["Email"] = email, ["Password"] = password }));
-            return await response.Content.ReadAsStringAsync();
-        }
-
         static async Task<HttpClient> LoggedIn(string email)
         {
             var browser = Site.Browser();
-            await Submit(browser, "/Home/Register", email, "pw");
-            Assert.Contains("<h2>Posts</h2>", await Submit(browser, "/Home/Login", email, "pw"));
+            await Site.Submit(browser, "/Home/Register", email, "pw");
+            Assert.Contains("<h2>Posts</h2>", await Site.Submit(browser, "/Home/Login", email, "pw"));
             return browser;
         }
 
@@ -26,8 +19,8 @@ namespace Sample.Tests
         public async Task RegisterLeadsToLoginAndTurnsAwayAnEmptyField()
         {
             using var browser = Site.Browser();
-            Assert.Contains("The Password field is required.", await Submit(browser, "/Home/Register", Site.NewEmail(), ""));
-            Assert.Contains("<h2>Login</h2>", await Submit(browser, "/Home/Register", Site.NewEmail(), "pw"));
+            Assert.Contains("The Password field is required.", await Site.Submit(browser, "/Home/Register", Site.NewEmail(), ""));
+            Assert.Contains("<h2>Login</h2>", await Site.Submit(browser, "/Home/Register", Site.NewEmail(), "pw"));
         }
 
         [Fact]
@@ -36,7 +29,7 @@ namespace Sample.Tests
             var email = Site.NewEmail();
             using var browser = await LoggedIn(email);
             Assert.Contains("<h2>Posts</h2>", await browser.GetStringAsync("/Home/Home"));
-            Assert.Contains("<h2>Sample</h2>", await Submit(Site.Browser(), "/Home/Login", email, "wrong"));
+            Assert.Contains("<h2>Sample</h2>", await Site.Submit(Site.Browser(), "/Home/Login", email, "wrong"));
         }
 
         [Fact]

@@ -25,10 +25,11 @@ namespace Sample.Areas.Admin.Controllers
 
             StreamReader reader = new StreamReader(response.GetResponseStream());
             string result = reader.ReadToEnd();
+            reader.Close();
             UserListResponse resp = new UserListResponse();
             resp = Newtonsoft.Json.JsonConvert.DeserializeObject<UserListResponse>(result);
             List<tbl_User> users = resp.users;
-            ViewBag.Users = users.Count();
+            ViewBag.Users = users?.Count() ?? 0;
 
             var posts = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllPost");
             request.Method = "GET";
@@ -37,10 +38,11 @@ namespace Sample.Areas.Admin.Controllers
 
             StreamReader posreader = new StreamReader(posrespon.GetResponseStream());
             string posresult = posreader.ReadToEnd();
+            posreader.Close();
             PostListResponse posresp = new PostListResponse();
             posresp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(posresult);
             List<tbl_Post> poss = posresp.posts;
-            ViewBag.Posts = poss.Count();
+            ViewBag.Posts = poss?.Count() ?? 0;
             return View();
         }
         public ActionResult Login()
@@ -56,6 +58,7 @@ namespace Sample.Areas.Admin.Controllers
 
             StreamReader reader = new StreamReader(response.GetResponseStream());
             string result = reader.ReadToEnd();
+            reader.Close();
             UserListResponse resp = new UserListResponse();
             resp = Newtonsoft.Json.JsonConvert.DeserializeObject<UserListResponse>(result);
             List<tbl_User> user = resp.users;
@@ -71,6 +74,7 @@ namespace Sample.Areas.Admin.Controllers
 
             StreamReader reader = new StreamReader(response.GetResponseStream());
             string result = reader.ReadToEnd();
+            reader.Close();
             PostListResponse resp = new PostListResponse();
             resp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(result);
             List<tbl_Post> post = resp.posts;
