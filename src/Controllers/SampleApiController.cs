@@ -26,6 +26,11 @@ namespace Sample.Controllers
             var img = HttpContext.Current.Request;
             var postedfile = img.Files[0];
             string fileName = System.IO.Path.GetFileName(postedfile.FileName);
+            string extension = System.IO.Path.GetExtension(fileName).ToLowerInvariant();
+            if (extension != ".png" && extension != ".jpg" && extension != ".jpeg" && extension != ".gif" && extension != ".bmp" && extension != ".webp")
+            {
+                return new PostResonse { code = 1, status = "Error", message = "Image must be a .png, .jpg, .jpeg, .gif, .bmp or .webp file." };
+            }
             string str = HttpContext.Current.Server.MapPath("~/Images/Post/");
             string image = DateTime.Now.Ticks + "_" + fileName;
             postedfile.SaveAs(str + image);

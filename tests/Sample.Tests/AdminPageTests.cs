@@ -1,3 +1,4 @@
+using System.Net.Http;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -5,6 +6,14 @@ namespace Sample.Tests
 {
     public class AdminPageTests
     {
+        static async Task<HttpClient> LoggedIn()
+        {
+            var admin = Site.NewAdmin();
+            var browser = Site.Browser();
+            Assert.Contains("<h2>Dashboard</h2>", await Site.Submit(browser, "/Admin/Login", admin.Email, admin.Password));
+            return browser;
+        }
+
         [Fact]
         public async Task LoginLandsOnTheDashboardWithCounts()
         {
@@ -26,26 +35,25 @@ namespace Sample.Tests
         {
             var email = Site.NewEmail();
             await Site.Api("userRegistration", new { Email = email, Password = "pw" });
-            using var browser = Site.Browser();
+            using var browser = await LoggedIn();
             Assert.Contains("<p>" + email + "</p>", await browser.GetStringAsync("/Admin/Users"));
         }
 
         [Fact]
         public async Task PostsPageListsAPostsTitle()
         {
-            using var browser = Site.Browser();
+            using var browser = await LoggedIn();
             var title = "Admin" + Site.NewEmail().Substring(0, 8);
             await Site.AddPost(browser, title, "1");
             Assert.Contains("<h3>" + title + "</h3>", await browser.GetStringAsync("/Admin/Posts"));
         }
 
         [Fact]
-        public async Task LogOutReturnsToLogin()
+        public async Task LogOutReturnsToLoginAndLocksTheAdminPages()
         {
-            var admin = Site.NewAdmin();
-            using var browser = Site.Browser();
-            Assert.Contains("<h2>Dashboard</h2>", await Site.Submit(browser, "/Admin/Login", admin.Email, admin.Password));
+            using var browser = await LoggedIn();
             Assert.Contains("<h2>Admin Login</h2>", await browser.GetStringAsync("/Admin/LogOut"));
+            Assert.Contains("<h2>Admin Login</h2>", await browser.GetStringAsync("/Admin/Users"));
         }
     }
 }

@@ -40,9 +40,11 @@ namespace Sample.Tests
             var title = "Post " + Site.NewEmail();
             var added = await Site.AddPost(client, title, "1");
             Assert.Equal(0, added.GetProperty("code").GetInt32());
+            Assert.Equal(1, (await Site.AddPost(client, "Text " + title, "1", "notes.txt")).GetProperty("code").GetInt32());
 
             var all = await Site.Api("getAllPost");
             Assert.Equal(0, all.GetProperty("code").GetInt32());
+            Assert.DoesNotContain(all.GetProperty("posts").EnumerateArray(), p => p.GetProperty("Title").GetString() == "Text " + title);
             var post = all.GetProperty("posts").EnumerateArray().Single(p => p.GetProperty("Title").GetString() == title);
             Assert.Equal("about " + title, post.GetProperty("Description").GetString());
             var image = post.GetProperty("Image").GetString();

@@ -37,14 +37,14 @@ namespace Sample.Tests
             return await response.Content.ReadAsStringAsync();
         }
 
-        public static async Task<JsonElement> AddPost(HttpClient client, string title, string userId)
+        public static async Task<JsonElement> AddPost(HttpClient client, string title, string userId, string file = null)
         {
             var form = new MultipartFormDataContent
             {
                 { new StringContent(title), "Title" },
                 { new StringContent("about " + title), "Description" },
                 { new StringContent(userId), "UserId" },
-                { new ByteArrayContent(Encoding.ASCII.GetBytes("image of " + title)), "Image", title + ".png" },
+                { new ByteArrayContent(Encoding.ASCII.GetBytes("image of " + title)), "Image", file ?? title + ".png" },
             };
             var response = await client.PostAsync("/api/SampleApi/addPost", form);
             return JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement;

@@ -18,6 +18,10 @@ namespace Sample.Areas.Admin.Controllers
         }
         public ActionResult Home()
         {
+            if (Session["AdminEmail"] == null && Session["AdminUserId"] == null)
+            {
+                return RedirectToAction("Login");
+            }
             var request = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllUsers");
             request.Method = "GET";
             request.KeepAlive = false;
@@ -32,8 +36,8 @@ namespace Sample.Areas.Admin.Controllers
             ViewBag.Users = users?.Count() ?? 0;
 
             var posts = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllPost");
-            request.Method = "GET";
-            request.KeepAlive = false;
+            posts.Method = "GET";
+            posts.KeepAlive = false;
             var posrespon = posts.GetResponse() as HttpWebResponse;
 
             StreamReader posreader = new StreamReader(posrespon.GetResponseStream());
@@ -51,6 +55,10 @@ namespace Sample.Areas.Admin.Controllers
         }
         public ActionResult Users()
         {
+            if (Session["AdminEmail"] == null && Session["AdminUserId"] == null)
+            {
+                return RedirectToAction("Login");
+            }
             var request = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllUsers");
             request.Method = "GET";
             request.KeepAlive = false;
@@ -67,6 +75,10 @@ namespace Sample.Areas.Admin.Controllers
         }
         public ActionResult Posts()
         {
+            if (Session["AdminEmail"] == null && Session["AdminUserId"] == null)
+            {
+                return RedirectToAction("Login");
+            }
             var request = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllPost");
             request.Method = "GET";
             request.KeepAlive = false;
