@@ -23,21 +23,21 @@ namespace Sample.Controllers
         [System.Web.Http.HttpPost]
         public PostResonse addPost()
         {
-            var img = HttpContext.Current.Request;
-            var postedfile = img.Files[0];
+            var request = HttpContext.Current.Request;
+            var postedfile = request.Files[0];
             string fileName = System.IO.Path.GetFileName(postedfile.FileName);
             string extension = System.IO.Path.GetExtension(fileName).ToLowerInvariant();
             if (extension != ".png" && extension != ".jpg" && extension != ".jpeg" && extension != ".gif" && extension != ".bmp" && extension != ".webp")
             {
                 return new PostResonse { code = 1, status = "Error", message = "Image must be a .png, .jpg, .jpeg, .gif, .bmp or .webp file." };
             }
-            string str = HttpContext.Current.Server.MapPath("~/Images/Post/");
+            string folder = HttpContext.Current.Server.MapPath("~/Images/Post/");
             string image = DateTime.Now.Ticks + "_" + fileName;
-            postedfile.SaveAs(str + image);
+            postedfile.SaveAs(folder + image);
             tbl_Post post = new tbl_Post();
-            post.Description = img.Form["Description"];
-            post.Title = img.Form["Title"];
-            post.UserId = Convert.ToInt32(img.Form["UserId"]);
+            post.Description = request.Form["Description"];
+            post.Title = request.Form["Title"];
+            post.UserId = Convert.ToInt32(request.Form["UserId"]);
             post.Image = image;
             post.Posteddate = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             return isample.addPost(post);

@@ -35,18 +35,18 @@ namespace Sample.Areas.Admin.Controllers
             List<tbl_User> users = resp.users;
             ViewBag.Users = users?.Count() ?? 0;
 
-            var posts = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllPost");
-            posts.Method = "GET";
-            posts.KeepAlive = false;
-            var posrespon = posts.GetResponse() as HttpWebResponse;
+            var posrequest = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllPost");
+            posrequest.Method = "GET";
+            posrequest.KeepAlive = false;
+            var posresponse = posrequest.GetResponse() as HttpWebResponse;
 
-            StreamReader posreader = new StreamReader(posrespon.GetResponseStream());
+            StreamReader posreader = new StreamReader(posresponse.GetResponseStream());
             string posresult = posreader.ReadToEnd();
             posreader.Close();
             PostListResponse posresp = new PostListResponse();
             posresp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(posresult);
-            List<tbl_Post> poss = posresp.posts;
-            ViewBag.Posts = poss?.Count() ?? 0;
+            List<tbl_Post> posts = posresp.posts;
+            ViewBag.Posts = posts?.Count() ?? 0;
             return View();
         }
         public ActionResult Login()
