@@ -41,13 +41,12 @@ namespace Sample.Controllers
                         var request = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllPost");
                         request.Method = "GET";
                         request.KeepAlive = false;
-                        var httpResponse = request.GetResponse() as HttpWebResponse;
+                        var httpResponse = request.GetResponse();
 
                         StreamReader reader = new StreamReader(httpResponse.GetResponseStream());
                         string result = reader.ReadToEnd();
                         reader.Close();
-                        PostListResponse responses = new PostListResponse();
-                        responses = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(result);
+                        PostListResponse responses = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(result);
                         List<tbl_Post> posts = responses.posts;
 
                         return View("Home", posts);
@@ -103,13 +102,12 @@ namespace Sample.Controllers
             var request = (HttpWebRequest)WebRequest.Create(path +"/api/SampleApi/getAllPost");
             request.Method = "GET";
             request.KeepAlive = false;
-            var response = request.GetResponse() as HttpWebResponse;
+            var response = request.GetResponse();
 
             StreamReader reader = new StreamReader(response.GetResponseStream());
             string result = reader.ReadToEnd();
             reader.Close();
-            PostListResponse resp = new PostListResponse();
-            resp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(result);
+            PostListResponse resp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(result);
             List<tbl_Post> post = resp.posts;
             return View(post);
         }

@@ -25,26 +25,24 @@ namespace Sample.Areas.Admin.Controllers
             var request = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllUsers");
             request.Method = "GET";
             request.KeepAlive = false;
-            var response = request.GetResponse() as HttpWebResponse;
+            var response = request.GetResponse();
 
             StreamReader reader = new StreamReader(response.GetResponseStream());
             string result = reader.ReadToEnd();
             reader.Close();
-            UserListResponse resp = new UserListResponse();
-            resp = Newtonsoft.Json.JsonConvert.DeserializeObject<UserListResponse>(result);
+            UserListResponse resp = Newtonsoft.Json.JsonConvert.DeserializeObject<UserListResponse>(result);
             List<tbl_User> users = resp.users;
             ViewBag.Users = users?.Count() ?? 0;
 
             var posrequest = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllPost");
             posrequest.Method = "GET";
             posrequest.KeepAlive = false;
-            var posresponse = posrequest.GetResponse() as HttpWebResponse;
+            var posresponse = posrequest.GetResponse();
 
             StreamReader posreader = new StreamReader(posresponse.GetResponseStream());
             string posresult = posreader.ReadToEnd();
             posreader.Close();
-            PostListResponse posresp = new PostListResponse();
-            posresp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(posresult);
+            PostListResponse posresp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(posresult);
             List<tbl_Post> posts = posresp.posts;
             ViewBag.Posts = posts?.Count() ?? 0;
             return View();
@@ -62,13 +60,12 @@ namespace Sample.Areas.Admin.Controllers
             var request = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllUsers");
             request.Method = "GET";
             request.KeepAlive = false;
-            var response = request.GetResponse() as HttpWebResponse;
+            var response = request.GetResponse();
 
             StreamReader reader = new StreamReader(response.GetResponseStream());
             string result = reader.ReadToEnd();
             reader.Close();
-            UserListResponse resp = new UserListResponse();
-            resp = Newtonsoft.Json.JsonConvert.DeserializeObject<UserListResponse>(result);
+            UserListResponse resp = Newtonsoft.Json.JsonConvert.DeserializeObject<UserListResponse>(result);
             List<tbl_User> user = resp.users;
             
             return View(user);
@@ -82,13 +79,12 @@ namespace Sample.Areas.Admin.Controllers
             var request = (HttpWebRequest)WebRequest.Create(path + "/api/SampleApi/getAllPost");
             request.Method = "GET";
             request.KeepAlive = false;
-            var response = request.GetResponse() as HttpWebResponse;
+            var response = request.GetResponse();
 
             StreamReader reader = new StreamReader(response.GetResponseStream());
             string result = reader.ReadToEnd();
             reader.Close();
-            PostListResponse resp = new PostListResponse();
-            resp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(result);
+            PostListResponse resp = Newtonsoft.Json.JsonConvert.DeserializeObject<PostListResponse>(result);
             List<tbl_Post> post = resp.posts;
             return View(post);
         }
